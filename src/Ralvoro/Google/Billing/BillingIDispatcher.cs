@@ -1,0 +1,55 @@
+namespace Ralvoro.Google.Billing
+{
+  /// <summary>
+  /// Listeners register by event name or numeric id, with or without event data.
+  /// </summary>
+  public interface BillingIDispatcher
+  {
+    void addEventListener(string eventName, EventHandlerFunction handler);
+
+    void addEventListener(int eventID, EventHandlerFunction handler);
+
+    void addEventListener(string eventName, DataEventHandlerFunction handler);
+
+    void addEventListener(int eventID, DataEventHandlerFunction handler);
+
+    void removeEventListener(string eventName, EventHandlerFunction handler);
+
+    void removeEventListener(int eventID, EventHandlerFunction handler);
+
+    void removeEventListener(string eventName, DataEventHandlerFunction handler);
+
+    void removeEventListener(int eventID, DataEventHandlerFunction handler);
+
+    void dispatchEvent(int eventID);
+
+    void dispatchEvent(int eventID, object data);
+
+    void dispatchEvent(string eventName);
+
+    void dispatchEvent(string eventName, object data);
+
+    /// <summary>
+    /// dispatch overloads mirror dispatchEvent with the same arguments.
+    /// </summary>
+    void dispatch(int eventID);
+
+    void dispatch(int eventID, object data);
+
+    void dispatch(string eventName);
+
+    void dispatch(string eventName, object data);
+
+    /// <summary>
+    /// Removes every registered listener.
+    /// </summary>
+    void clearEvents();
+  }
+}
+  namespace Ralvoro.Google.Billing {
+      /// <summary>
+      /// The handler gets the event object; the parameterless delegate gets nothing.
+      /// </summary>
+      public delegate void DataEventHandlerFunction(CEvent e);
+      public delegate void EventHandlerFunction();
+}
