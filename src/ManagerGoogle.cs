@@ -118,7 +118,7 @@ public class ManagerGoogle : MonoBehaviour {
 		// order id links this transaction to the event above.
 		GAB.f_Track_Transaction (new GAB_Transaction (_purchase.m_orderId, _purchase.m_SKU, "1.0d", "0.1d", "0.0d", "USD"));
 		if (_purchase.m_SKU == "admob") {
-			print ("this");
+			((View)FindObjectOfType (typeof(View))).f_Buy_Admob ();
 		}
 
 	}
