@@ -6,7 +6,7 @@ using Ralvoro.Google.Billing;
 using UnityEngine;
 using Xunit;
 
-public class GameTests {
+public class GameTests : Checked {
 	private const string c_banner = "java com.ralvoro.admob.AdmobBanner.";
 
 	[Fact]
@@ -76,8 +76,7 @@ public class GameTests {
 	[InlineData(2)]
 	public void ALevelIsStoredAndTheCarouselShown(int _level) {
 		View _view = Play.Launch();
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[_level]);
+		Play.Carousel(_view, _level);
 		Assert.Equal(_level, _view.mc_db.m_level);
 		Assert.Equal(2, _view.m_scene);
 		Assert.Equal(10, Play.Seen("map(Clone)").Count);
@@ -104,8 +103,7 @@ public class GameTests {
 	[Fact]
 	public void ChildModeKeepsAnUprightTileOnlyOnTheTwoByTwoBoard() {
 		View _view = Play.Launch();
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[3]);
+		Play.Carousel(_view, 3);
 		Scene.Back();
 		foreach (int _level in new[] { 0, 1 }) {
 			A_Game _game = Play.OpenBoard(_view, _level);
@@ -126,8 +124,7 @@ public class GameTests {
 	[Fact]
 	public void CarouselSnapsToAPictureAndOnlyTheCentredOneTakesATap() {
 		View _view = Play.Launch();
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[1]);
+		Play.Carousel(_view, 1);
 		Map_ch_m[] _maps = _view.mc_choose_map.ml_Map_ch_m_maps.ToArray();
 		Assert.Equal(1.7f, _maps[1].transform.position.x - _maps[0].transform.position.x, 3);
 		Assert.Equal(1.2f, _maps[0].transform.localScale.x, 3);
@@ -160,8 +157,7 @@ public class GameTests {
 	[Fact]
 	public void CarouselSnapsToTheNearestOnASlowReleaseAndStaysOnTheLastOnAFlick() {
 		View _view = Play.Launch("NumSeconds=" + Play.Today(), "NumOpenMaps=2");
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[0]);
+		Play.Carousel(_view, 0);
 		Transform _scroll = _view.mc_choose_map.obj_scroll;
 		Scene.Drag(400, 440, 395, 440);
 		Scene.Wait(1);
@@ -180,8 +176,7 @@ public class GameTests {
 	[Fact]
 	public void LockCardShowsTomorrowInTheNextSlotWhilePicturesRemainLocked() {
 		View _view = Play.Launch();
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[0]);
+		Play.Carousel(_view, 0);
 		ChooseMap _choose = _view.mc_choose_map;
 		Assert.Equal(17, _choose.m_lock_item.position.x, 3);
 		string _digits = string.Concat(_choose.ml_days.Concat(_choose.ml_month).Concat(_choose.ml_years).Select(r => r.sprite.name.Substring(6)));
@@ -202,8 +197,7 @@ public class GameTests {
 	[Fact]
 	public void TilesAreDealtTurnedAndTheSolvedBoardWins() {
 		View _view = Play.Launch();
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[0]);
+		Play.Carousel(_view, 0);
 		Scene.Tap(400, 240);
 		Scene.Wait(0.9f);
 		A_Game _game = _view.ml_game_objects[0].GetComponent<A_Game>();
@@ -313,8 +307,7 @@ public class GameTests {
 	public void ProgressIsSavedAtEveryScreenChange() {
 		View _view = Play.Launch("NumSeconds=" + (Play.Today() - 1), "NumOpenMaps=10");
 		Assert.Contains("NumOpenMaps=11", File.ReadAllLines(PlayerPrefs.c_file));
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[0]);
+		Play.Carousel(_view, 0);
 		Assert.Equal(11, Play.Seen("map(Clone)").Count);
 		Play.Launch(File.ReadAllLines(PlayerPrefs.c_file));
 		Assert.Equal(new[] { "NumSeconds=" + Play.Today(), "NumOpenMaps=11" }, File.ReadAllLines(PlayerPrefs.c_file).Where(l => l.StartsWith("Num")));
@@ -328,8 +321,7 @@ public class GameTests {
 		View _view = Play.Launch("NumSeconds=" + (Play.Today() - _daysAgo), "NumOpenMaps=" + _open);
 		Assert.Equal(_expected, _view.mc_db.m_open_maps);
 		Assert.Equal(_expected < Scene.c_pictures ? 1 : 0, Play.Logged("java com.ralvoro.unipuzzle.StartService.startServ(UnityPlayerActivity)"));
-		Play.Press(_view.mc_main_menu.ml_main_items[0]);
-		Play.Press(_view.mc_choose_level.ml_choose_level_item[0]);
+		Play.Carousel(_view, 0);
 		Assert.Equal(_expected < Scene.c_pictures ? 1 : 0, Play.Seen("lock").Count);
 	}
 

@@ -9,7 +9,7 @@ using Ralvoro.Notification.Toast;
 using UnityEngine;
 using Xunit;
 
-public class GoogleTests {
+public class GoogleTests : Checked {
 	private const string c_activity = "java com.unity3d.player.UnityPlayerActivity.";
 
 	private static List<string> LoggedAfter(int _mark) {

@@ -10,6 +10,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// after each test: no script threw, which the player loop would only have logged
+public class Checked : IDisposable {
+	public void Dispose() {
+		Assert.DoesNotContain(Player.s_log, l => l.StartsWith("exception"));
+	}
+}
+
 public static class Play {
 	/// <summary>
 	/// A new launch on a progress file with these lines (none: the first launch). The game's statics
@@ -46,10 +53,15 @@ public static class Play {
 		return Player.Look().FindAll(l => l.StartsWith(_prefix));
 	}
 
-	// menu, level, the centred picture: its board dealt and ready
-	public static A_Game OpenBoard(View _view, int _level) {
+	// menu Play, then a level (3: the child mode)
+	public static void Carousel(View _view, int _level) {
 		Press(_view.mc_main_menu.ml_main_items[0]);
 		Press(_view.mc_choose_level.ml_choose_level_item[_level]);
+	}
+
+	// then the centred picture: its board dealt and ready
+	public static A_Game OpenBoard(View _view, int _level) {
+		Carousel(_view, _level);
 		Scene.Tap(400, 240);
 		Scene.Wait(5);
 		return _view.ml_game_objects[_level].GetComponent<A_Game>();
