@@ -20,16 +20,13 @@ public class ChooseLevel_Item : MonoBehaviour {
 	
 	}
 
-    /// <summary>
-    /// These scale this object's own transform, which may differ from m_mainObject.
-    /// </summary>
     public void pushDown()
     {
-        transform.localScale = new Vector3(0.95f, 0.95f, 1);
+        m_mainObject.localScale = new Vector3(0.95f, 0.95f, 1);
     }
 
     public void pushUp()
     {
-        transform.localScale = Vector3.one;
+        m_mainObject.localScale = Vector3.one;
     }
 }

@@ -79,12 +79,13 @@ public class ChooseMap : MonoBehaviour {
                     StopCoroutine("continueMoving");
 
                     m_ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+                    m_X_deltaPosition = 0;
+                    // Keeps the finger's offset from the row so dragging moves the row
+                    // relative to where the press began.
+                    m_delta_position = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - obj_scroll.localPosition.x;
 
                     if (Physics.Raycast(m_ray, out m_hit, 10))
                     {
-                        // Keeps the finger's offset from the row so dragging moves the row
-                        // relative to where the press began.
-                        m_delta_position = Camera.main.ScreenToWorldPoint(Input.mousePosition).x - obj_scroll.localPosition.x;
                         if (m_hit.collider.CompareTag("obj_map"))
                         {
                             if (!isCouratineGo)
@@ -209,6 +210,10 @@ public class ChooseMap : MonoBehaviour {
                         else if (obj_scroll.localPosition.x < m_RightPosition)
                         {
                             m_delta_moving_K = 1 + (obj_scroll.localPosition.x - m_RightPosition);
+                        }
+                        else
+                        {
+                            m_delta_moving_K = 1;
                         }
 
                         obj_scroll.localPosition = new Vector3(obj_scroll.localPosition.x + m_delta_moving * m_delta_moving_K, obj_scroll.localPosition.y, obj_scroll.localPosition.z);

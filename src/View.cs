@@ -30,11 +30,7 @@ public class View : MonoBehaviour {
 	void Start () {
 			 
 	    //старт сервиса нотификаций 
-	    if (mc_db.m_open_maps < mc_db.ml_spr_maps.Count){
-	    		// Returning here skips all of Start, including ads, billing and the first
-	    		// f_changeLocation, on any platform that is not Android.
-	    		if (Application.platform != RuntimePlatform.Android){ return; }
-
+	    if (mc_db.m_open_maps < mc_db.ml_spr_maps.Count && Application.platform == RuntimePlatform.Android){
 	    		AndroidJavaClass  jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"); 
 		 

@@ -35,6 +35,19 @@ public class GameTests : Checked {
 	}
 
 	[Fact]
+	public void OffAndroidTheLaunchSkipsOnlyTheNotificationService() {
+		Application.platform = RuntimePlatform.LinuxEditor;
+		try {
+			View _view = Play.Launch();
+			Assert.Equal(0, Play.Logged("java com.ralvoro.unipuzzle.StartService.startServ(UnityPlayerActivity)"));
+			Assert.Equal(1, Play.Logged("java com.ralvoro.analytics.Analytics.trackSession(True)"));
+			Assert.Equal(4, Play.Seen("menu_").Count);
+		} finally {
+			Application.platform = RuntimePlatform.Android;
+		}
+	}
+
+	[Fact]
 	public void PlayOpensTheLevelChoice() {
 		View _view = Play.Launch();
 		Play.Tap(_view.mc_main_menu.ml_main_items[0]);
@@ -142,6 +155,11 @@ public class GameTests : Checked {
 		Assert.Equal(1.2f, _maps[1].transform.localScale.x, 3);
 		Assert.Equal(1, _maps[0].transform.localScale.x, 3);
 
+		// a tap off the pictures leaves the row where the flick left it
+		Scene.Tap(400, 440);
+		Scene.Wait(1);
+		Assert.Equal(0, _maps[1].transform.position.x, 3);
+
 		// past the first picture the row follows at less than finger speed, then springs back
 		Scene.Drag(200, 240, 760, 240);
 		Assert.InRange(_view.mc_choose_map.obj_scroll.position.x, 0.01f, 560 / 240f - 1.7f - 0.01f);
@@ -171,6 +189,24 @@ public class GameTests : Checked {
 		Scene.Drag(300, 240, 600, 240);
 		Scene.Wait(1);
 		Assert.Equal(0, _scroll.position.x, 3);
+	}
+
+	[Fact]
+	public void CarouselStaysUnderTheFingerBackFromAnEndAndOnAPressThatHitsNothing() {
+		View _view = Play.Launch();
+		Play.Carousel(_view, 0);
+		Transform _scroll = _view.mc_choose_map.obj_scroll;
+		// past the first picture, then back: within bounds the row keeps pace with the finger again
+		Play.Finger(400, 520, 160, 150);
+		Assert.Equal(-250 / 240f, _scroll.position.x, 3);
+		Scene.Wait(1);
+		Assert.Equal(-1.7f, _scroll.position.x, 3);
+
+		// with no collider under the press, the row still moves from where it is
+		Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(700, 440, 0)), out RaycastHit _background, 10);
+		_background.collider.enabled = false;
+		Play.Finger(700, 460);
+		Assert.Equal(-2.7f, _scroll.position.x, 3);
 	}
 
 	[Fact]

@@ -1,14 +1,14 @@
-// Stand-in for the Unity engine: the platform (always Android, the game's target), links and quit
-// written to the log, warnings, and PlayerPrefs kept in a plain text file in the working folder, one
-// key=value a line, so that they last from one run to the next.
+// Stand-in for the Unity engine: the platform (Android, the game's target, unless a test sets
+// another), links and quit written to the log, warnings, and PlayerPrefs kept in a plain text file in
+// the working folder, one key=value a line, so that they last from one run to the next.
 using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { Android }
+	public enum RuntimePlatform { Android, LinuxEditor }
 
 	public static class Application {
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
 		public static void OpenURL(string url) {
 			Player.Log("url " + url);
