@@ -214,7 +214,7 @@ public static class Scene {
 		for (int i = 0; i < Math.Round(_seconds / Player.c_frameTime); i++) { Player.Step(); }
 	}
 
-	private static Touch Finger(TouchPhase _phase, float _x, float _y, float _dx) {
+	public static Touch Finger(TouchPhase _phase, float _x, float _y, float _dx) {
 		return new Touch { phase = _phase, position = new Vector2(_x, _y), deltaPosition = new Vector2(_dx, 0) };
 	}
 

@@ -47,11 +47,9 @@ public static class Play {
 
 	// one finger below the pictures: down at the first x, a move to each next x, then up
 	public static void Finger(params float[] _xs) {
-		Player.Step(false, new Touch { phase = TouchPhase.Began, position = new Vector2(_xs[0], 440) });
-		for (int i = 1; i < _xs.Length; i++) {
-			Player.Step(false, new Touch { phase = TouchPhase.Moved, position = new Vector2(_xs[i], 440), deltaPosition = new Vector2(_xs[i] - _xs[i - 1], 0) });
-		}
-		Player.Step(false, new Touch { phase = TouchPhase.Ended, position = new Vector2(_xs[_xs.Length - 1], 440) });
+		Player.Step(false, Scene.Finger(TouchPhase.Began, _xs[0], 440, 0));
+		for (int i = 1; i < _xs.Length; i++) { Player.Step(false, Scene.Finger(TouchPhase.Moved, _xs[i], 440, _xs[i] - _xs[i - 1])); }
+		Player.Step(false, Scene.Finger(TouchPhase.Ended, _xs[_xs.Length - 1], 440, 0));
 	}
 
 	public static int Logged(string _line) {
