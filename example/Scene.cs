@@ -103,7 +103,7 @@ public static class Scene {
 
 		GameObject _ad = Child("ad_overlay", null, 0, 0, -5, "ad_overlay");
 		_ad.SetActive(false);
-		foreach (Autoborder.Autoborber _side in new[] { Autoborder.Autoborber.Left, Autoborder.Autoborber.Right }) {
+		foreach (Autoborder.Side _side in new[] { Autoborder.Side.Left, Autoborder.Side.Right }) {
 			Child("border_" + _side, null, 0, 0.85f, -0.5f, "border").AddComponent<Autoborder>().me_autoborder = _side;
 		}
 
