@@ -42,7 +42,7 @@ public class ChooseLevel : MonoBehaviour {
                 {
                     if (m_hit.collider.CompareTag("obj_choose_level"))
                     {
-                        mc_choose_level = m_hit.collider.collider.GetComponent<ChooseLevel_Item>();
+                        mc_choose_level = m_hit.collider.GetComponent<ChooseLevel_Item>();
                         isClicked = true;
 
                         // Only indices below 3 are levels; the level is stored on press, before

@@ -92,7 +92,7 @@ public class ChooseMap : MonoBehaviour {
                             {
                                 m_mapIsCleacked = true;
 
-                                mc_map = m_hit.collider.collider.GetComponent<Map_ch_m>();
+                                mc_map = m_hit.collider.GetComponent<Map_ch_m>();
 
                                 m_coord = mc_map.transform.position.x;
                             }

@@ -59,7 +59,7 @@ public class Game_2_2 : A_Game {
 					if (!m_isClicked && m_isPlacemenPassed){
 						if (mc_db.m_isChildMode){
 							
-							mc_game_item = m_hit.collider.collider.GetComponent<Game_Item>();
+							mc_game_item = m_hit.collider.GetComponent<Game_Item>();
 							if (!mc_game_item.m_isPuzzleOnPlace){
 								m_isClicked = true;
 								if (!mc_game_item.m_isCouratineGo){
@@ -72,7 +72,7 @@ public class Game_2_2 : A_Game {
 						}else{
 							
 							m_isClicked = true;
-							mc_game_item = m_hit.collider.collider.GetComponent<Game_Item>();
+							mc_game_item = m_hit.collider.GetComponent<Game_Item>();
 							if (!mc_game_item.m_isCouratineGo){
 								f_rotatePuzzle();
 							}else{
@@ -95,7 +95,7 @@ public class Game_2_2 : A_Game {
 				// birds
 				else if (m_hit.collider.CompareTag("obj_bird")){
 					mc_audio.f_playMusic(3);
-					m_hit.collider.collider.GetComponent<Bird>().f_speedHighter();
+					m_hit.collider.GetComponent<Bird>().f_speedHighter();
 				}
 			}//Physics.Raycast
 		}//Input.GetMouseButtonDown(0)

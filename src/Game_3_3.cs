@@ -57,7 +57,7 @@ public class Game_3_3 : A_Game {
 					// so taps stay blocked after a win.
 					if (!m_isClicked && m_isPlacemenPassed){
 						m_isClicked = true;
-						mc_game_item = m_hit.collider.collider.GetComponent<Game_Item>();
+						mc_game_item = m_hit.collider.GetComponent<Game_Item>();
 						if (!mc_game_item.m_isCouratineGo){
 							f_rotatePuzzle();
 						}else{
@@ -76,7 +76,7 @@ public class Game_3_3 : A_Game {
 				// birds
 				 else if (m_hit.collider.CompareTag("obj_bird")){
                     mc_audio.f_playMusic(3);
-					m_hit.collider.collider.GetComponent<Bird>().f_speedHighter();
+					m_hit.collider.GetComponent<Bird>().f_speedHighter();
 				}
 			}//Physics.Raycast
 		}//Input.GetMouseButtonDown(0)

@@ -59,7 +59,7 @@ public class Game_4_4 : A_Game {
 					if(!m_isClicked && m_isPlacemenPassed){ 
 
 						m_isClicked = true;
-						mc_game_item = m_hit.collider.collider.GetComponent<Game_Item>();
+						mc_game_item = m_hit.collider.GetComponent<Game_Item>();
 						
 						// A tile still animating rejects the tap and releases the click lock at
 						// once.
@@ -73,7 +73,7 @@ public class Game_4_4 : A_Game {
 				//если клик по ЧАЙКЕ
 				else if(m_hit.collider.CompareTag("obj_bird")){
 					mc_audio.f_playMusic(3);
-					m_hit.collider.collider.GetComponent<Bird>().f_speedHighter();
+					m_hit.collider.GetComponent<Bird>().f_speedHighter();
 				}
 			}
 		}

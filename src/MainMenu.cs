@@ -42,7 +42,7 @@ public class MainMenu : MonoBehaviour {
 			 	 
 			  	    //если клик попал в одного из Поинтов 
 			  	   if(m_hit.collider.CompareTag("obj_main_menu")){ 
-			    		 mc_main_mi = m_hit.collider.collider.GetComponent<MainMenu_Item>(); 
+			    		 mc_main_mi = m_hit.collider.GetComponent<MainMenu_Item>(); 
 			    		 isClicked  = true;
 			    	}
 			    }		 

@@ -76,7 +76,6 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public T GetComponent<T>() {
 			return m_gameObject.GetComponent<T>();
