@@ -13,8 +13,8 @@ public class Enums {
 	// menu item
 	public const int main_menu_item_play = 0;
 	public const int main_menu_item_sound = 1;
-	public const int main_menu_item_voice = 2;
-	public const int main_menu_item_sait = 3;
+	public const int main_menu_item_rate = 2;
+	public const int main_menu_item_site = 3;
 
 	// choose level_item
 	public const int choose_level_2_2 = 0;
