@@ -175,7 +175,7 @@ public abstract class A_Game : MonoBehaviour {
 	protected IEnumerator c_rotatePuzzle(){
 		mc_game_item.m_isCouratineGo = true;
 		
-		mc_audio.f_playMusic(1);
+		mc_audio.f_playMusic(Audio.clip_choose_map);
 		
 		while (mc_game_item.m_scale > 0.94f){
 			yield return new WaitForSeconds(m_waitTime);
@@ -267,7 +267,7 @@ public abstract class A_Game : MonoBehaviour {
 		float _scale = _currentScale;
 		float _stepScale = 0.025f;
 		float _waitTime = 0.05f;
-		mc_audio.f_playMusic(2);
+		mc_audio.f_playMusic(Audio.clip_go_game);
 		while (_scale > 0.95f * _currentScale){
 			yield return new WaitForSeconds(_waitTime);
 			_scale -= _stepScale;		

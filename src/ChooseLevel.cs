@@ -78,7 +78,7 @@ public class ChooseLevel : MonoBehaviour {
         float _stepScale = 0.025f;
         float _waitTime = 0.05f;
 
-        mc_audio.f_playMusic(2);
+        mc_audio.f_playMusic(Audio.clip_go_game);
 
         // With a scale of 1 this is two 0.025 steps down (1, 0.975, 0.95, ending at 0.95) and two
         // back up, about 0.2 s plus the 0.15 s pause.
@@ -98,11 +98,11 @@ public class ChooseLevel : MonoBehaviour {
 
         yield return new WaitForSeconds(0.15f);
         
-        // The same index rule as in Update: below 3 moves to location 2, otherwise child mode is
+        // The same index rule as in Update: below 3 moves to the map choice, otherwise child mode is
         // toggled.
         if (mc_choose_level.m_index < 3)
         {
-            mc_view.f_changeLocation(2);
+            mc_view.f_changeLocation(Enums.scene_ChooseMap);
         }
         else
         {

@@ -312,7 +312,7 @@ public class ChooseMap : MonoBehaviour {
         float _stepScale = 0.025f;
         float _waitTime = 0.05f;
 
-        mc_audio.f_playMusic(0);
+        mc_audio.f_playMusic(Audio.clip_click_buttonMainMenu);
 
         while (_scale > _currentScale*0.95f)
         {
@@ -332,7 +332,7 @@ public class ChooseMap : MonoBehaviour {
 
         mc_map.isUpdateRunning = true;
 
-        mc_view.f_changeLocation(3);
+        mc_view.f_changeLocation(Enums.scene_Game);
 
         isCouratineGo = false;
     }
@@ -349,7 +349,7 @@ public class ChooseMap : MonoBehaviour {
             {
                 ml_Map_ch_m_maps[i].isUpdateRunning = true;
 
-                if(mc_db.m_isChildMode && mc_db.m_level == 0)
+                if(mc_db.m_isChildMode && mc_db.m_level == Enums.choose_level_2_2)
                 {
                     ml_Map_ch_m_maps[i].obj_baby.SetActive(true);
                 }
@@ -438,7 +438,7 @@ public class ChooseMap : MonoBehaviour {
         float _stepScale = 0.025f;
         float _waitTime = 0.05f;
 
-        mc_audio.f_playMusic(0);
+        mc_audio.f_playMusic(Audio.clip_click_buttonMainMenu);
 
         while (_scale > _currentScale * 0.95f)
         {
@@ -458,7 +458,7 @@ public class ChooseMap : MonoBehaviour {
 
         ml_Map_ch_m_maps[mc_db.m_map].isUpdateRunning = true;
 
-        mc_view.f_changeLocation(3);
+        mc_view.f_changeLocation(Enums.scene_Game);
 
         isNentGo = false;
     }
@@ -504,7 +504,7 @@ public class ChooseMap : MonoBehaviour {
         {
             for (int i = 0; i < ml_Map_ch_m_maps.Count; i++)
             {
-                if (mc_db.m_isChildMode && mc_db.m_level == 0)
+                if (mc_db.m_isChildMode && mc_db.m_level == Enums.choose_level_2_2)
                 {
                     ml_Map_ch_m_maps[i].obj_baby.SetActive(true);
                 }

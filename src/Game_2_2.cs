@@ -94,7 +94,7 @@ public class Game_2_2 : A_Game {
 				
 				// birds
 				else if (m_hit.collider.CompareTag("obj_bird")){
-					mc_audio.f_playMusic(3);
+					mc_audio.f_playMusic(Audio.clip_applause);
 					m_hit.collider.GetComponent<Bird>().f_speedHighter();
 				}
 			}//Physics.Raycast

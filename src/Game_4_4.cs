@@ -72,7 +72,7 @@ public class Game_4_4 : A_Game {
 				}
 				//если клик по ЧАЙКЕ
 				else if(m_hit.collider.CompareTag("obj_bird")){
-					mc_audio.f_playMusic(3);
+					mc_audio.f_playMusic(Audio.clip_applause);
 					m_hit.collider.GetComponent<Bird>().f_speedHighter();
 				}
 			}

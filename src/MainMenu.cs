@@ -72,7 +72,7 @@ public class MainMenu : MonoBehaviour {
 		float _stepScale    = 0.025f; 
 		float _waitTime     = 0.05f; 
 	
-		mc_audio.f_playMusic(0);
+		mc_audio.f_playMusic(Audio.clip_click_buttonMainMenu);
 
 		// Shrinks to 95% of the starting scale and back, then waits 0.15 s before acting.
 		while(_scale > 0.95f*_currentScale){
@@ -89,18 +89,18 @@ public class MainMenu : MonoBehaviour {
 		yield return new WaitForSeconds(0.15f);
 
 		// The index decides the action: 0 play, 1 sound toggle, 2 rate, 3 website.
-		if      (mc_main_mi.m_index == 0){mc_view.f_changeLocation( 1);}//перекод к выбору уровней
-		else if (mc_main_mi.m_index == 1){
+		if      (mc_main_mi.m_index == Enums.main_menu_item_play){mc_view.f_changeLocation(Enums.scene_ChooseLevel);}//перекод к выбору уровней
+		else if (mc_main_mi.m_index == Enums.main_menu_item_sound){
 			//sound ON/OFF
 			if(soundIsTurnedOn){	soundIsTurnedOn = false; mc_audio.f_stopBGMusic(); mc_main_mi.GetComponent<SpriteRenderer>().sprite = ml_spr_sounds[1];   }
 			else{					soundIsTurnedOn = true;  mc_audio.f_startBGMusic(); mc_main_mi.GetComponent<SpriteRenderer>().sprite = ml_spr_sounds[0];   }
 		}
 		//Оценить игру 
-		else if (mc_main_mi.m_index == 2){
+		else if (mc_main_mi.m_index == Enums.main_menu_item_rate){
 			ManagerGoogle.f_AssessYourGoogle();
 		}
 		//Перейти на сайт 
-		else if (mc_main_mi.m_index == 3){
+		else if (mc_main_mi.m_index == Enums.main_menu_item_site){
 		    ManagerGoogle.f_AssessYourSite();
 		}		
 

@@ -54,7 +54,7 @@ public class View : MonoBehaviour {
 
  		ManagerGoogle.f_BillingInit ();
 
-		f_changeLocation (0);
+		f_changeLocation (Enums.scene_MainMenu);
   	}
   
   	/// <summary>
@@ -78,7 +78,7 @@ public class View : MonoBehaviour {
 	  // выход на escape
    	  if (Input.GetKeyDown(KeyCode.Escape) && isCanEscape == true) {
 	   		//в главном меню
-		   if (m_scene == 0) {
+		   if (m_scene == Enums.scene_MainMenu) {
 		   		GAB.f_Track_Session(false); 
 
 				mc_audio.f_stopMusic ();
@@ -87,24 +87,24 @@ public class View : MonoBehaviour {
 				Application.Quit ();
   		   }
    		   //в выборе уровня
-		   else if (m_scene == 1) {
+		   else if (m_scene == Enums.scene_ChooseLevel) {
    		   		mc_choose_level.f_allAgain();
-		   		f_changeLocation (0);
+		   		f_changeLocation (Enums.scene_MainMenu);
 				mc_audio.f_stopMusic ();
 				mc_audio.f_stopMusicPaper ();
 		   }
   		   //в выборе карты
-		   else if (m_scene == 2) {
+		   else if (m_scene == Enums.scene_ChooseMap) {
    		   		mc_choose_map.f_allAgain();
-		   		f_changeLocation (1);
+		   		f_changeLocation (Enums.scene_ChooseLevel);
 				mc_audio.f_stopMusic ();
 				mc_audio.f_stopMusicPaper ();
 		   }
    		   //на старте игры
-		   else if (m_scene == 3) {             
+		   else if (m_scene == Enums.scene_Game) {             
    		        // The back step from a game returns to map choice, scene 2.
    		        mc_game.f_clearStars ();
-		   		f_changeLocation (2);
+		   		f_changeLocation (Enums.scene_ChooseMap);
    		   		mc_choose_map.f_allAgain();
 				mc_audio.f_stopMusic ();
 				mc_audio.f_stopMusicPaper ();
@@ -150,12 +150,12 @@ public class View : MonoBehaviour {
 		}
 
 		//если запуск GAME
-		if      (_scene == 3){ f_chooseGame(); }
+		if      (_scene == Enums.scene_Game){ f_chooseGame(); }
 		//если главноре меню 
-		else if (_scene == 0){ 
+		else if (_scene == Enums.scene_MainMenu){ 
 			 mc_main_menu.f_setScale();
 		}//делаем все кнопки max
-		else if (_scene == 2){ mc_choose_map.f_child();}//проверить картинки(для не родителей)
+		else if (_scene == Enums.scene_ChooseMap){ mc_choose_map.f_child();}//проверить картинки(для не родителей)
 		 
 	}
 
@@ -175,6 +175,6 @@ public class View : MonoBehaviour {
 	}
 	
 	//следующий уровень 
-	public void f_nextLevel(){ f_changeLocation(2); mc_choose_map.f_chooseNextLevel(); }
+	public void f_nextLevel(){ f_changeLocation(Enums.scene_ChooseMap); mc_choose_map.f_chooseNextLevel(); }
 
 }
