@@ -73,7 +73,7 @@ public abstract class A_Game : MonoBehaviour {
 	 */
 	protected IEnumerator f_createBirds(){
 		// Range(a,b) with a>b still returns a value between the two, so this is -1.3 to -1.0.
-		float m_x = UnityEngine.Random.Range(-1.0f, -1.3f);
+		float m_x = Random.Range(-1.0f, -1.3f);
 		float m_y = -0.9f;
 		
 		// Three rows of three birds, one every 0.05 s; each row is placed higher and begins near

@@ -263,7 +263,7 @@ public class ChooseMap : MonoBehaviour {
         setTimeOnLock();
         
         // With 4 open maps this is -5.1, the scroll x at which the last map is centred.
-        m_RightPosition = -(float)m_step_x_for_create_map * (mc_db.m_open_maps-1);
+        m_RightPosition = -m_step_x_for_create_map * (mc_db.m_open_maps-1);
     }
 
     IEnumerator continueMoving()
@@ -371,13 +371,13 @@ public class ChooseMap : MonoBehaviour {
     {
         if (mc_db.m_map != 0)
         {
-            x_begin = -(float)m_step_x_for_create_map * (mc_db.m_map - 1);
-            x_finish = -(float) m_step_x_for_create_map * mc_db.m_map;
+            x_begin = -m_step_x_for_create_map * (mc_db.m_map - 1);
+            x_finish = -m_step_x_for_create_map * mc_db.m_map;
         }
         else
         {
-            x_begin = -(float)m_step_x_for_create_map * (mc_db.m_open_maps - 1);
-            x_finish = -(float) m_step_x_for_create_map * mc_db.m_map;
+            x_begin = -m_step_x_for_create_map * (mc_db.m_open_maps - 1);
+            x_finish = -m_step_x_for_create_map * mc_db.m_map;
         }
 
         StartCoroutine("c_chooseNextLevel");

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ralvoro.Google.Billing;
 
 namespace Ralvoro.Google.Billing {
 	public class BillingSend {

@@ -12,16 +12,16 @@ namespace Ralvoro.Google.Billing {
 		
 		public static T instance {
 			get {
-				if (BillingSingletone<T>.m_instance == null) {
-					BillingSingletone<T>.m_instance = (FindObjectOfType (typeof(T)) as T);
-					if (BillingSingletone<T>.m_instance == null)
+				if (m_instance == null) {
+					m_instance = (FindObjectOfType (typeof(T)) as T);
+					if (m_instance == null)
 					{
-						BillingSingletone<T>.m_instance  = new GameObject().AddComponent<T>();
-						BillingSingletone<T>.m_instance.gameObject.name = BillingSingletone<T>.m_instance.GetType().Name;
+						m_instance  = new GameObject().AddComponent<T>();
+						m_instance.gameObject.name = m_instance.GetType().Name;
 					}
 
 				}
-				return BillingSingletone<T>.m_instance;
+				return m_instance;
 			}
 		}
 
@@ -30,7 +30,7 @@ namespace Ralvoro.Google.Billing {
 		/// destroyed component as null.
 		/// </summary>
 		public static bool IsDestroyed {
-			get { if(BillingSingletone<T>.m_instance == null)
+			get { if(m_instance == null)
 				{
 					return true;
 				}
