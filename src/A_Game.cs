@@ -73,8 +73,8 @@ public abstract class A_Game : MonoBehaviour {
 	 */
 	protected IEnumerator f_createBirds(){
 		// Range(a,b) with a>b still returns a value between the two, so this is -1.3 to -1.0.
-		float m_x = Random.Range(-1.0f, -1.3f);
-		float m_y = -0.9f;
+		float _x = Random.Range(-1.0f, -1.3f);
+		float _y = -0.9f;
 		
 		// Three rows of three birds, one every 0.05 s; each row is placed higher and begins near
 		// the left edge.
@@ -82,13 +82,13 @@ public abstract class A_Game : MonoBehaviour {
 			for (int i1 = 0; i1 < 3; i1++){
 				yield return new WaitForSeconds(0.05f);
 				GameObject _obj = Instantiate(obj_bird, Vector3.zero, Quaternion.identity) as GameObject;
-				_obj.transform.position = new Vector3(m_x, m_y + Random.Range(0.1f, 0.6f), -2);
+				_obj.transform.position = new Vector3(_x, _y + Random.Range(0.1f, 0.6f), -2);
 				_obj.GetComponent<Bird>().f_startData();
 				ml_birds.Add(_obj.GetComponent<Bird>());
-				m_x += Random.Range(0.8f,1.1f);
+				_x += Random.Range(0.8f,1.1f);
 			}
-			m_y += Random.Range(0.3f, 0.6f);
-			m_x = Random.Range(-0.5f, -1.1f);
+			_y += Random.Range(0.3f, 0.6f);
+			_x = Random.Range(-0.5f, -1.1f);
 		}
 	}
 
@@ -289,7 +289,7 @@ public abstract class A_Game : MonoBehaviour {
 		// set next level
 		mc_db.f_mapUp();
 		mc_view.f_nextLevel();
-		f_clearStars();
+		f_clearBirds();
 
 		isCouratineGo = false;
 	}
@@ -303,12 +303,12 @@ public abstract class A_Game : MonoBehaviour {
 	/**
 	 * clear birds
 	 */
-	public void f_clearStars(){
+	public void f_clearBirds(){
 		if (ml_birds.Count > 0){
 			for (int i = 0; i < ml_birds.Count; i++){
 				ml_birds[i].f_destroyObj();
 			}
 			ml_birds.Clear();
 		}
-	}//f_clearStars
+	}//f_clearBirds
 }

@@ -8,8 +8,8 @@ public class Bird : MonoBehaviour
     private float m_time;
     private float m_max_time = 0.05f;
     private float m_delta_Ypos = 0.0025f;
-    private float rotation_corner_money = 0;
-    private float rotation_corner_money_step = 5f;
+    private float m_rotation = 0;
+    private float m_rotation_step = 5f;
 
     void Start() { }
 
@@ -25,10 +25,10 @@ public class Bird : MonoBehaviour
             if (m_time > m_max_time)
             {
                 m_time = 0;
-                rotation_corner_money -= rotation_corner_money_step;
+                m_rotation -= m_rotation_step;
                 this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y + m_delta_Ypos, this.transform.position.z);
                 // The rotation keeps accumulating and is never reset.
-                this.transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotation_corner_money));
+                this.transform.rotation = Quaternion.Euler(new Vector3(0, 0, m_rotation));
                 if (this.transform.position.y > 1.4f)
                 {
                     isMoving = false;
@@ -45,7 +45,7 @@ public class Bird : MonoBehaviour
     {
         m_delta_Ypos = 0.05f;
         m_max_time -= 0.02f;
-        rotation_corner_money_step = 15f;
+        m_rotation_step = 15f;
     }
 
     public void f_startData()

@@ -19,7 +19,7 @@ public class ChooseLevel : MonoBehaviour {
     private bool isCouratineGo;
     private Ray m_ray;
     private RaycastHit m_hit;
-    private ChooseLevel_Item mc_choose_level;
+    private ChooseLevel_Item mc_choose_level_item;
     private bool isClicked;
 
 
@@ -42,14 +42,14 @@ public class ChooseLevel : MonoBehaviour {
                 {
                     if (m_hit.collider.CompareTag("obj_choose_level"))
                     {
-                        mc_choose_level = m_hit.collider.GetComponent<ChooseLevel_Item>();
+                        mc_choose_level_item = m_hit.collider.GetComponent<ChooseLevel_Item>();
                         isClicked = true;
 
                         // Only indices below 3 are levels; the level is stored on press, before
                         // the animation, so it is already set when the map screen opens.
-                        if (mc_choose_level.m_index < 3)
+                        if (mc_choose_level_item.m_index < 3)
                         {
-                            mc_db.m_level = mc_choose_level.m_index;
+                            mc_db.m_level = mc_choose_level_item.m_index;
                         }
                     }
                 }
@@ -73,7 +73,7 @@ public class ChooseLevel : MonoBehaviour {
         // Cleared only at the end, or by f_allAgain if the screen is reset while the animation is
         // still running.
         isCouratineGo = true;
-        float _currentScale = mc_choose_level.m_mainObject.localScale.x;
+        float _currentScale = mc_choose_level_item.m_mainObject.localScale.x;
         float _scale = _currentScale;
         float _stepScale = 0.025f;
         float _waitTime = 0.05f;
@@ -86,21 +86,21 @@ public class ChooseLevel : MonoBehaviour {
         {
             yield return new WaitForSeconds(_waitTime);
             _scale -= _stepScale;
-            mc_choose_level.m_mainObject.localScale = new Vector3(_scale, _scale, 1);
+            mc_choose_level_item.m_mainObject.localScale = new Vector3(_scale, _scale, 1);
         }
 
         while (_scale < _currentScale)
         {
             yield return new WaitForSeconds(_waitTime);
             _scale += _stepScale;
-            mc_choose_level.m_mainObject.localScale = new Vector3(_scale, _scale, 1);
+            mc_choose_level_item.m_mainObject.localScale = new Vector3(_scale, _scale, 1);
         }
 
         yield return new WaitForSeconds(0.15f);
         
         // The same index rule as in Update: below 3 moves to the map choice, otherwise child mode is
         // toggled.
-        if (mc_choose_level.m_index < 3)
+        if (mc_choose_level_item.m_index < 3)
         {
             mc_view.f_changeLocation(Enums.scene_ChooseMap);
         }

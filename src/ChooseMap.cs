@@ -42,7 +42,7 @@ public class ChooseMap : MonoBehaviour {
     [HideInInspector]
     public bool isCouratineGo;
     [HideInInspector]
-    public bool isNentGo;
+    public bool isNextGo;
 
     private float m_X_deltaPosition;
     private float m_delta_moving_K = 1;
@@ -68,7 +68,7 @@ public class ChooseMap : MonoBehaviour {
 	void Update () {
 
 
-        if (!isNentGo)
+        if (!isNextGo)
         {
             if (!isCouratineGo)
             {
@@ -340,7 +340,7 @@ public class ChooseMap : MonoBehaviour {
     public void f_allAgain()
     {
         isCouratineGo = false;
-        isNentGo = false;
+        isNextGo = false;
 
  
         if (ml_Map_ch_m_maps.Count > 0)
@@ -385,7 +385,7 @@ public class ChooseMap : MonoBehaviour {
 
     IEnumerator c_chooseNextLevel()
     {
-        isNentGo = true;
+        isNextGo = true;
         float _counter = 0;
         float _speed = 0.05f;
         if (mc_db.m_map == 0)
@@ -460,7 +460,7 @@ public class ChooseMap : MonoBehaviour {
 
         mc_view.f_changeLocation(Enums.scene_Game);
 
-        isNentGo = false;
+        isNextGo = false;
     }
 
     #region New

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Central data holder: the chosen board size (m_level), the current picture (m_map), the saved day
-/// number (m_seconds), and how many pictures are unlocked (m_open_maps).
+/// number (m_day), and how many pictures are unlocked (m_open_maps).
 /// </summary>
 public class DB : MonoBehaviour {
 	
@@ -13,7 +13,7 @@ public class DB : MonoBehaviour {
 	[HideInInspector]
 	public int m_map;
 	[HideInInspector]
-	public int m_seconds;
+	public int m_day;
 	[HideInInspector]
 	public int m_open_maps;
 	[HideInInspector]
@@ -115,10 +115,10 @@ public class DB : MonoBehaviour {
 	{
 		// saved day
 		if (PlayerPrefs.HasKey("NumSeconds")){
-			m_seconds = PlayerPrefs.GetInt("NumSeconds");
+			m_day = PlayerPrefs.GetInt("NumSeconds");
 		}else{
 			// On first run the day is seeded with today, so nothing unlocks until the next day.
-			m_seconds = f_GetDayNow();
+			m_day = f_GetDayNow();
 		}
 
 		// open maps
@@ -131,9 +131,9 @@ public class DB : MonoBehaviour {
 
 		// At most one picture unlocks per launch, however many days have passed. It stops at
 		// ml_spr_maps.Count, and the day is only updated while unlocking.
-		if (f_GetDayNow() > m_seconds){
+		if (f_GetDayNow() > m_day){
 			if (m_open_maps < ml_spr_maps.Count){
-				m_seconds = f_GetDayNow();
+				m_day = f_GetDayNow();
 				m_open_maps++;
 			}
 		}

@@ -103,7 +103,7 @@ public class View : MonoBehaviour {
    		   //на старте игры
 		   else if (m_scene == Enums.scene_Game) {             
    		        // The back step from a game returns to map choice, scene 2.
-   		        mc_game.f_clearStars ();
+   		        mc_game.f_clearBirds ();
 		   		f_changeLocation (Enums.scene_ChooseMap);
    		   		mc_choose_map.f_allAgain();
 				mc_audio.f_stopMusic ();
@@ -130,7 +130,7 @@ public class View : MonoBehaviour {
 	public void f_changeLocation(int _scene) {
 
 		// Progress is saved on every screen change, so leaving at any point keeps it.
-		PlayerPrefs.SetInt("NumSeconds", mc_db.m_seconds);
+		PlayerPrefs.SetInt("NumSeconds", mc_db.m_day);
 		PlayerPrefs.SetInt("NumOpenMaps", mc_db.m_open_maps);
 		PlayerPrefs.Save();
 
