@@ -463,8 +463,6 @@ public class ChooseMap : MonoBehaviour {
         isNextGo = false;
     }
 
-    #region New
-    //______________________________________ New _______________________________________//
     private void setTimeOnLock()
     {
         // geting day (dd.MM.yy);
@@ -515,5 +513,4 @@ public class ChooseMap : MonoBehaviour {
             }
         }
     }
-        #endregion
 }

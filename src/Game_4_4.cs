@@ -3,9 +3,9 @@ using UnityEngine;
 public class Game_4_4 : A_Game {
 
  	private void Start () {
-		//3 задать Х Y 
-		//4 задать размер одного шага 
-		//5 задать размер матрицы 
+		//задать Х Y 
+		//задать размер одного шага 
+		//задать размер матрицы 
 	   m_whatGame = 4; 
 
 	   // Grid origin and spacing for a 4x4 board: columns start at -0.547 and step 0.367, so the
